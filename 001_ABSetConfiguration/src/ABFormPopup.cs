@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
+using AutoBackup;
 
 
 namespace ABSetConfiguration
@@ -71,7 +72,7 @@ namespace ABSetConfiguration
             // pictureBox1
             // 
             this.pictureBox1.BackColor = System.Drawing.Color.White;
-            this.pictureBox1.BackgroundImage = global::ABSetConfiguration.Properties.Resources._35_Popup_exclamationmark;
+            this.pictureBox1.BackgroundImage = global::AutoBackup.Properties.Resources._35_Popup_exclamationmark;
             this.pictureBox1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             this.pictureBox1.Location = new System.Drawing.Point(33, 34);
             this.pictureBox1.Name = "pictureBox1";
@@ -93,7 +94,7 @@ namespace ABSetConfiguration
             // ABLabel_OK
             // 
             this.ABLabel_OK.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.ABLabel_OK.Image = global::ABSetConfiguration.Properties.Resources._35_btn_ok_nor;
+            this.ABLabel_OK.Image = global::AutoBackup.Properties.Resources._35_btn_ok_nor;
             this.ABLabel_OK.Location = new System.Drawing.Point(113, 120);
             this.ABLabel_OK.Name = "ABLabel_OK";
             this.ABLabel_OK.Size = new System.Drawing.Size(86, 27);
@@ -371,7 +372,7 @@ namespace ABSetConfiguration
 
         private void ABLabel_OK_MouseDown(object sender, MouseEventArgs e)
         {
-            this.ABLabel_OK.Image = global::ABSetConfiguration.Properties.Resources._35_btn_ok_pus; ;
+            this.ABLabel_OK.Image = global::AutoBackup.Properties.Resources._35_btn_ok_pus; ;
             // The dialog closes on mouse down, not on click, so it closes even if the button is
             // released outside the label.
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -379,12 +380,12 @@ namespace ABSetConfiguration
 
         private void ABLabel_OK_MouseEnter(object sender, EventArgs e)
         {
-            this.ABLabel_OK.Image = global::ABSetConfiguration.Properties.Resources._35_btn_ok_mou; ;
+            this.ABLabel_OK.Image = global::AutoBackup.Properties.Resources._35_btn_ok_mou; ;
         }
 
         private void ABLabel_OK_MouseLeave(object sender, EventArgs e)
         {
-            this.ABLabel_OK.Image = global::ABSetConfiguration.Properties.Resources._35_btn_ok_nor; ;
+            this.ABLabel_OK.Image = global::AutoBackup.Properties.Resources._35_btn_ok_nor; ;
         }
         #endregion
     }

@@ -13,7 +13,6 @@ using System.Security;
 using System.ServiceProcess;
 using System.Net.Sockets;
 using Microsoft.Win32;
-using UPNPAutoBackup;
 using Timer = System.Windows.Forms.Timer;
 
 namespace AutoBackup
@@ -531,6 +530,9 @@ namespace AutoBackup
                 ABWatchFolder.Created += new FileSystemEventHandler(ABWatcher_EventRaised);
                 ABWatchFolder.Deleted += new FileSystemEventHandler(ABWatcher_EventRaised);
                 ABWatchFolder.Renamed += new RenamedEventHandler(ABWatcher_EventRenameRaised);
+                // The rename handler drives the menus and the restart timer, so the events are
+                // raised on this form's thread.
+                ABWatchFolder.SynchronizingObject = this;
                 // An ArgumentException, such as from a missing parent path, leaves no watcher
                 // running.
                 ABWatchFolder.EnableRaisingEvents = true;
@@ -1257,7 +1259,7 @@ namespace AutoBackup
             byte[] receivedPayload = new byte[payloadLength];
             Buffer.BlockCopy(ReceiveData, 4 * HEADER_LENGTH, receivedPayload, 0, payloadLength);
 
-            ProcessABUDPSocketData(err, length, payloadLength, receivedPayload);
+            ProcessABUDPSocketData(cmd, err, length, receivedPayload);
 
         }
 

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
+using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -194,6 +196,234 @@ namespace AutoBackup
                 XmlSerializer getStringSerializer = new XmlSerializer(typeof(FormStyleLibrary));
                 getStringSerializer.Serialize(xmlWriter, this);
             }
+        }
+    }
+
+    /// <summary>
+    /// Represents the method that handles the <see cref="StyleObject.ChildPropertyChanged" />
+    /// event.
+    /// </summary>
+    /// <param name="sender">The style object that raises the event.</param>
+    /// <param name="e">The event data, naming the sub-object and its changed property.</param>
+    public delegate void ChildPropertyChangedEventHandler(object sender, ChildPropertyChangedEventArgs e);
+
+    /// <summary>
+    /// How the image of an <see cref="ImageStyle" /> fills the bounds it is drawn into.
+    /// </summary>
+    public enum ImageSizeMode
+    {
+        /// <summary>
+        /// The image is drawn at its own size at the top left corner of the bounds.
+        /// </summary>
+        Normal,
+        /// <summary>
+        /// The image fills the bounds. The parts inside StretchMargins keep their size and only
+        /// the middle stretches.
+        /// </summary>
+        Stretched
+    }
+
+    /// <summary>
+    /// An image and the way it is drawn, used for the frame and for each state of a caption
+    /// button.
+    /// </summary>
+    public class ImageStyle : StyleObject
+    {
+        private Image _image;
+        private ImageSizeMode _sizeMode;
+        private Padding _stretchMargins;
+
+        /// <summary>
+        /// Gets or sets the image. Null draws nothing. Images are not written by XmlSerializer.
+        /// </summary>
+        [XmlIgnore]
+        public Image Image
+        {
+            get { return _image; }
+            set { _image = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets how the image fills its bounds.
+        /// </summary>
+        public ImageSizeMode SizeMode
+        {
+            get { return _sizeMode; }
+            set { _sizeMode = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the edges of the image, in image pixels, that keep their size when the
+        /// image is <see cref="ImageSizeMode.Stretched" />.
+        /// </summary>
+        public Padding StretchMargins
+        {
+            get { return _stretchMargins; }
+            set { _stretchMargins = value; }
+        }
+    }
+
+    /// <summary>
+    /// Size, spacing and the images per state of one caption button.
+    /// </summary>
+    public class ButtonStyle : StyleObject
+    {
+        private readonly ImageStyle _normalState = new ImageStyle();
+        private readonly ImageStyle _disabledState = new ImageStyle();
+        private readonly ImageStyle _activeState = new ImageStyle();
+        private readonly ImageStyle _hoverState = new ImageStyle();
+        private Size _size;
+        private Padding _margin;
+
+        /// <summary>
+        /// Gets or sets the size of the button on the title strip.
+        /// </summary>
+        public Size Size
+        {
+            get { return _size; }
+            set { _size = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the space around the button. Top is the distance from the top of the
+        /// window; Right and Left are the gaps to the right hand and left hand neighbours, the
+        /// right window edge being the first neighbour.
+        /// </summary>
+        public Padding Margin
+        {
+            get { return _margin; }
+            set { _margin = value; }
+        }
+
+        /// <summary>
+        /// Gets the image of the button when it is neither hovered nor pressed.
+        /// </summary>
+        public ImageStyle NormalState
+        {
+            get { return _normalState; }
+        }
+
+        /// <summary>
+        /// Gets the image of the button while the form is disabled.
+        /// </summary>
+        public ImageStyle DisabledState
+        {
+            get { return _disabledState; }
+        }
+
+        /// <summary>
+        /// Gets the image of the button while it is pressed.
+        /// </summary>
+        public ImageStyle ActiveState
+        {
+            get { return _activeState; }
+        }
+
+        /// <summary>
+        /// Gets the image of the button while the mouse is over it.
+        /// </summary>
+        public ImageStyle HoverState
+        {
+            get { return _hoverState; }
+        }
+    }
+
+    /// <summary>
+    /// The look of a <see cref="CustomBorderForm" /> frame: its image, the caption buttons, the
+    /// title and where the client area and the icon sit.
+    /// </summary>
+    public class FormStyle : StyleObject
+    {
+        private readonly ImageStyle _normalState = new ImageStyle();
+        private readonly ButtonStyle _closeButton = new ButtonStyle();
+        private readonly ButtonStyle _maximizeButton = new ButtonStyle();
+        private readonly ButtonStyle _minimizeButton = new ButtonStyle();
+        private readonly ButtonStyle _restoreButton = new ButtonStyle();
+        private Color _titleColor;
+        private Font _titleFont;
+        private Padding _clientAreaPadding;
+        private Padding _iconPadding;
+
+        /// <summary>
+        /// Gets the image of the whole window frame.
+        /// </summary>
+        public ImageStyle NormalState
+        {
+            get { return _normalState; }
+        }
+
+        /// <summary>
+        /// Gets the close button, the rightmost caption button.
+        /// </summary>
+        public ButtonStyle CloseButton
+        {
+            get { return _closeButton; }
+        }
+
+        /// <summary>
+        /// Gets the maximize button, shown left of the close button while the form is not
+        /// maximized.
+        /// </summary>
+        public ButtonStyle MaximizeButton
+        {
+            get { return _maximizeButton; }
+        }
+
+        /// <summary>
+        /// Gets the minimize button, the leftmost caption button.
+        /// </summary>
+        public ButtonStyle MinimizeButton
+        {
+            get { return _minimizeButton; }
+        }
+
+        /// <summary>
+        /// Gets the restore button, shown in place of the maximize button while the form is
+        /// maximized.
+        /// </summary>
+        public ButtonStyle RestoreButton
+        {
+            get { return _restoreButton; }
+        }
+
+        /// <summary>
+        /// Gets or sets the color of the title text.
+        /// </summary>
+        public Color TitleColor
+        {
+            get { return _titleColor; }
+            set { _titleColor = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the font of the title text. Null uses the form's font. Fonts are not
+        /// written by XmlSerializer.
+        /// </summary>
+        [XmlIgnore]
+        public Font TitleFont
+        {
+            get { return _titleFont; }
+            set { _titleFont = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the frame's width on each side. The client area sits inside it; its Top
+        /// is also the height of the title strip.
+        /// </summary>
+        public Padding ClientAreaPadding
+        {
+            get { return _clientAreaPadding; }
+            set { _clientAreaPadding = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets where the form's icon sits: Left and Top from the window's top left
+        /// corner, Right the gap between the icon and the title text.
+        /// </summary>
+        public Padding IconPadding
+        {
+            get { return _iconPadding; }
+            set { _iconPadding = value; }
         }
     }
 }

@@ -25,6 +25,9 @@ namespace AutoBackup
             // Mode change : open / security
             SET_ACL_MODE = 0x05,
             GET_DEVICE_LIST = 0x06,
+            GET_ACCEPT_STATUS = 0x07,
+            GET_DENY_STATUS = 0x08,
+            GET_NEW_REQUEST_STATUS = 0x09,
             ACCP_DEV = 0x0A,
             DENY_DEV = 0x0B,
             REMV_DEV = 0x0C,
