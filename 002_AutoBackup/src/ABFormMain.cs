@@ -2971,6 +2971,8 @@ namespace AutoBackup
         private void ABMainForm_Closing(object sender, FormClosingEventArgs e)
         {
             WriteLogFile("Form Closing");
+            // Left visible, the icon is hidden by its finalizer, which under Mono can spin forever.
+            ABNotifyIcon.Visible = false;
         }
 
         private void ChangeServiceStartType()
