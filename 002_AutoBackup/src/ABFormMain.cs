@@ -851,19 +851,19 @@ namespace AutoBackup
                 ABFolderName = ABSaveFolderDlg.strCurrentSaveFolderName;
                 
                 char token;
-                // Finds the last backslash; see the worked example in LoadABConfiguration.
+                // Finds the last backslash or slash; see the worked example in LoadABConfiguration.
                 index = ABFolderName.Length - 1;
                 for (; index >= 0; index--)
                 {
                     token = ABFolderName[index];
-                    if(token == '\\')
+                    if(token == '\\' || token == '/')
                     {
                         break;
                     }
                 }
                 
                 ABWatcherFolderName = ABFolderName.Remove(index);
-                ABDownloadFolderName = ABFolderName.Replace(ABWatcherFolderName + "\\", "");
+                ABDownloadFolderName = ABFolderName.Substring(index + 1);
 
                 // The watcher moves to the new parent before the configuration is saved.
                 StopWatcher();
@@ -2644,14 +2644,14 @@ namespace AutoBackup
                                 strLine = tr.ReadLine();
                                 ABFolderName = strLine.Trim();
 
-                                // The path splits at its last backslash. Example:
+                                // The path splits at its last backslash (or slash). Example:
                                 // "D:\Photos\Backup" gives the watched parent "D:\Photos" and the
-                                // folder name "Backup".
+                                // folder name "Backup"; "/home/u/Backup" gives "/home/u" and "Backup".
                                 index = ABFolderName.Length - 1;
                                 for (; index >= 0; index--)
                                 {
                                     token = ABFolderName[index];
-                                    if (token == '\\')
+                                    if (token == '\\' || token == '/')
                                     {
                                         break;
                                     }
@@ -2662,7 +2662,7 @@ namespace AutoBackup
                                 if (!ABFolderName.Contains("Not Specified"))
                                 {
                                     ABWatcherFolderName = ABFolderName.Remove(index);
-                                    ABDownloadFolderName = ABFolderName.Replace(ABWatcherFolderName + "\\", "");
+                                    ABDownloadFolderName = ABFolderName.Substring(index + 1);
                                 }
                             }
                         }

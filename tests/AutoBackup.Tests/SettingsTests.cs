@@ -45,6 +45,17 @@ namespace AutoBackup.Tests
                 Assert.StartsWith("[Upload Folder]\r\n" + folder + "\r\n", File.ReadAllText(Agent.Config));
                 Assert.Null(a.Field<Form>("ABSaveFolderDlg"));
                 Assert.True(a.Until(() => a.ServicePid() != pid && a.Idle()), "the service was not restarted");
+
+                // A path with '/' only, as the folder browser gives it here.
+                string browsed = a.Tmp + "/photos/Browsed";
+                Directory.CreateDirectory(browsed);
+                a.Ui(() => a.Menu("ABPopMenu_SaveFolderSetting").PerformClick());
+                dialog = a.Field<ABFormSavePosition>("ABSaveFolderDlg");
+                a.Ui(() => { ((TextBox)R.Get(dialog, "ABTextBox_FolderName")).Text = browsed; R.Press(dialog, "ABButton_OK"); });
+                Assert.StartsWith("[Upload Folder]\r\n" + browsed + "\r\n", File.ReadAllText(Agent.Config));
+                Assert.Equal(a.Tmp + "/photos", a.Field<FileSystemWatcher>("ABWatchFolder").Path);
+                Assert.Equal("Browsed", a.Field<string>("ABDownloadFolderName"));
+                Assert.Null(a.Field<Form>("ABSaveFolderDlg"));
             }
         }
 
