@@ -97,6 +97,11 @@ namespace WiselinkPro
                             delay = Int32.Parse(args[++i]);
                         }
                     }
+                    if (!Directory.Exists(args[1]))
+                    {
+                        Console.Error.WriteLine("camera: the folder " + args[1] + " does not exist");
+                        return 1;
+                    }
                     // The service runs in another folder, so it gets the full path.
                     string text = power + " " + delay + " " + Path.GetFullPath(args[1]);
                     SendToService(CAMERA_BACKUP, Encoding.UTF8.GetBytes(text));
@@ -252,7 +257,7 @@ namespace WiselinkPro
 
             for (int i = 0; i < files.Length; i++)
             {
-                SendToAgent(GET_CUR_FILE_NUM, "INDEX:" + (i + 1) + " TOTAL:" + files.Length + " POWER:" + power);
+                SendToAgent(GET_CUR_FILE_NUM, "INDEX:" + i + " TOTAL:" + files.Length + " POWER:" + power);
                 // Even steps, since the download dialog holds back a jump bigger than 1.5 times
                 // the step before it.
                 for (int rate = 0; rate < 100; rate += 10)

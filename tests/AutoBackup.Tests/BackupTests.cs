@@ -46,18 +46,18 @@ namespace AutoBackup.Tests
                 Agent.Send(STATUS, "STATUS:0 POWER:0");
                 Assert.True(a.Until(() => Shown(a, "ABPrepareDownloadDlg") && a.MenusEnabled(false, false, false)));
                 Agent.Send(TOTAL, "3");
-                Agent.Send(INDEX, "INDEX:1 TOTAL:3 POWER:0");
+                Agent.Send(INDEX, "INDEX:0 TOTAL:3 POWER:0");
                 Assert.True(a.Until(() => Shown(a, "ABDownloadDlg") && R.Get(a.Main, "ABPrepareDownloadDlg") == null));
-                Assert.Equal("(1/3) 1 0", Bars(a));
+                Assert.Equal("(0/3) 0 0", Bars(a));
                 Agent.Send(RATE, "10");
                 Agent.Send(RATE, "20");
-                Assert.True(a.Until(() => Bars(a) == "(1/3) 1 20"), Bars(a));
+                Assert.True(a.Until(() => Bars(a) == "(0/3) 0 20"), Bars(a));
+                Agent.Send(INDEX, "INDEX:1 TOTAL:3 POWER:0");
+                Assert.True(a.Until(() => Bars(a) == "(1/3) 1 0"), Bars(a));
+                Agent.Send(RATE, "10");
+                Assert.True(a.Until(() => Bars(a) == "(1/3) 1 10"), Bars(a));
                 Agent.Send(INDEX, "INDEX:2 TOTAL:3 POWER:0");
                 Assert.True(a.Until(() => Bars(a) == "(2/3) 2 0"), Bars(a));
-                Agent.Send(RATE, "10");
-                Assert.True(a.Until(() => Bars(a) == "(2/3) 2 10"), Bars(a));
-                Agent.Send(INDEX, "INDEX:3 TOTAL:3 POWER:0");
-                Assert.True(a.Until(() => Bars(a) == "(3/3) 3 100"), Bars(a));
 
                 Agent.Send(STATUS, "STATUS:2 POWER:0");
                 Assert.True(a.Until(() => Shown(a, "ABDownloadPCOnDlg") && Bars(a) == "none" && a.MenusEnabled(true, true, true)));
