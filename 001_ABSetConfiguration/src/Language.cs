@@ -86,7 +86,7 @@ namespace ABSetConfiguration
 			strLabelList = new System.Collections.Generic.List<string>(); 
 		}
 
-		public void Init(string[] strList, int LCID,  string Name, string NativeName, string DisplayName, string EnglishName)
+		public void Init(string[] strList, int LCID,  string Name, string DisplayName, string NativeName, string EnglishName)
 		{ 
 			LangInfo.LCID =LCID;
 			LangInfo.strName=Name;

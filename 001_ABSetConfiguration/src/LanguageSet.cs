@@ -257,7 +257,7 @@ namespace ABSetConfiguration
                                                 "Vous devez disposer des droits d'Administrateur pour modifier le dossier Sauvegarde automatique.",
                                                 "Suivez les étapes ci-dessous :",
                                                 "1. Sélectionnez Panneau de configuration > Comptes d'utilisateur > Contrôle de compte d'utilisateur. Activez l'option Ne jamais me prévenir, puis redémarrez l'ordinateur. ",
-                                                "2. Lorsque vous n'utilisez pas l'application, activez l'option Ne jamais me prévenir pour plus de sécurité."
+                                                "2. Lorsque vous n'utilisez pas l'application, activez l'option Toujours me prévenir pour plus de sécurité."
                                               };        
 
         // German Set

@@ -119,7 +119,7 @@ namespace AutoBackup
 
         /// <summary>
         /// Runs on the UI thread, because this is a Windows Forms timer. It fires thirty seconds
-        /// after the constructor starts it unless a button stops it first.
+        /// after the constructor starts it unless a button, or closing the dialog, stops it first.
         /// </summary>
         protected void ABTimer_ShutDown(object obj, EventArgs e)
         {
@@ -313,6 +313,20 @@ namespace AutoBackup
             if ((disposing && (this.components != null)))
             {
                 this.components.Dispose();
+            }
+            if (disposing)
+            {
+                // Closed with no button pressed (the close box, or the main form closing it), the
+                // timers still run. They stop here, or the computer would still shut down, and the
+                // main form hears it as Cancel.
+                if (this.ABShutDownTimer.Enabled)
+                {
+                    this.ABShutDownTimer.Stop();
+                    this.ABPCOffCountTimer.Stop();
+                    this.ABMainFormInstance.ABDialogEvent_Process(this, DialogResult.Cancel);
+                }
+                this.ABShutDownTimer.Dispose();
+                this.ABPCOffCountTimer.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -422,9 +422,9 @@ namespace AutoBackup
             XmlDocument xmlDoc = new XmlDocument();
             // With no resolver, Load does not fetch external resources named in the file.
             xmlDoc.XmlResolver = null;
-            xmlDoc.Load(drive + "SYSTEM\\DEVICE.XML");
             try
             {
+                xmlDoc.Load(drive + "SYSTEM\\DEVICE.XML");
                 XmlNode node = xmlDoc.SelectSingleNode("/SDP/Device/ModelName");
                 XmlNode valNode = node.Attributes.GetNamedItem("value");
                 XmlNode autoNode = xmlDoc.SelectSingleNode("/SDP/Device/Autobackup");
@@ -441,8 +441,8 @@ namespace AutoBackup
             }
             catch (Exception)
             {
-                // A missing node or attribute throws a NullReferenceException, which lands here as
-                // "not a backup card".
+                // A malformed or unreadable file, or a missing node or attribute (a
+                // NullReferenceException), lands here as "not a backup card".
                 retFindDevice = false;
             }
             return retFindDevice;
@@ -1822,8 +1822,12 @@ namespace AutoBackup
             DriveInfo driveInfo;
 
             ABCurrentDrives.Clear();
-            // Cleared on every tick, so only cards found on this tick are written.
-            ABUSBDriveName.Clear();
+            // Cleared on every tick, so only cards found on this tick are written, unless a save
+            // still waits for the UDN and server name with the cards found before.
+            if (!ABSaveMacWaitTimer.Enabled)
+            {
+                ABUSBDriveName.Clear();
+            }
             // With an empty snapshot, every removable drive is examined as new.
             if (ABPreviousDrives.Count == 0)
             {
@@ -2183,10 +2187,14 @@ namespace AutoBackup
                 }
             }
 
-            // The delete happens once per request: the flag is cleared after it.
+            // The delete happens once per request: the flag is cleared after it. The folder is
+            // the service's, beside the program, and may not be there.
             if (ABRemoveDatabaseDir)
             {
-                Directory.Delete(".\\MediaRoot\\Database", true);
+                if (Directory.Exists(Application.StartupPath + "\\MediaRoot\\Database"))
+                {
+                    Directory.Delete(Application.StartupPath + "\\MediaRoot\\Database", true);
+                }
                 ABRemoveDatabaseDir = false;
             }
 
@@ -2633,7 +2641,7 @@ namespace AutoBackup
                     strLine = tr.ReadLine();
                     while (strLine != null)
                     {
-                        strLine.Trim();
+                        strLine = strLine.Trim();
                         if (strLine.StartsWith("[") && strLine.EndsWith("]"))
                         {
                             // A section name sits between brackets. For the upload folder section,
@@ -2696,9 +2704,9 @@ namespace AutoBackup
                 }
             }
 
-            // The placeholder becomes <My Pictures>\AutoBackup, and the result is written back to
-            // the file.
-            if (ABFolderName.Contains("Not Specified"))
+            // The placeholder, or no folder at all (no file, or no section in it), becomes
+            // <My Pictures>\AutoBackup, and the result is written back to the file.
+            if (ABFolderName == "" || ABFolderName.Contains("Not Specified"))
             {
                 string personalFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
                 ABFolderName = personalFolder + @"\AutoBackup";
@@ -2784,6 +2792,11 @@ namespace AutoBackup
                     writeData += strArr[i];
                     writeData += "\n";
                 }
+            }
+            // A file without the section, or no file, gets the section added.
+            if (!strData.Contains(CONFIG_SECTION_SAVE_FOLDER))
+            {
+                writeData += "[Upload Folder]\r\n" + ABFolderName + "\r\n";
             }
             
             try
@@ -2924,7 +2937,7 @@ namespace AutoBackup
         private void ABNotifyIcon_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             // The save folder dialog opens only when no backup dialog is open, the configuration
-            // tool is not running, and the tray menu is enabled.
+            // tool is not running, and its tray menu item is enabled.
             if (ABDownloadDlg != null || ABPrepareDownloadDlg != null || ABDownloadPCOffDlg != null || ABDownloadPCOnDlg != null || ABDownloadCancelDlg != null)
             {
                 return;
@@ -2939,7 +2952,7 @@ namespace AutoBackup
                 }
             }
 
-            if (!ABNotifyIcon.ContextMenuStrip.Enabled)
+            if (!ABPopMenu_SaveFolderSetting.Enabled)
             {
                 return;
             }

@@ -110,6 +110,7 @@ namespace AutoBackup
             ABCurrentLanguage = CurrentLanguage;
             LoadABLanguage(strMessage, fIcon); // ABLabel Initializaion
 
+            this.pictureBox1.Visible = fIcon;
             this.ABLabel_Message.AutoSize = false;
 
             this.ABLabel_OK.Location = new Point((this.FormWidth - this.ABLabel_OK.Size.Width) / 2, this.ABLabel_OK.Location.Y);
@@ -121,6 +122,12 @@ namespace AutoBackup
             // At width 400 this gives 378 - 90 = 288 by 94 pixels, which stays inside the 1-pixel
             // frame border.
             this.ABLabel_Message.Size = new Size(label1.Size.Width - 90, label1.Size.Height - 2);
+            if (!fIcon)
+            {
+                // Without the icon, the message fills the white frame.
+                this.ABLabel_Message.Location = label1.Location;
+                this.ABLabel_Message.Size = label1.Size;
+            }
 
             
             ToolStripManager.Renderer = new ToolStripSystemRenderer();

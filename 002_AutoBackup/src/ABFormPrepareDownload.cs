@@ -36,8 +36,8 @@ namespace AutoBackup
             fs.CloseButton.Margin = new Padding(1, 8, 10, 0);
             fs.CloseButton.NormalState.Image = Resources._35_Close_nor;
             fs.CloseButton.DisabledState.Image = Resources._35_Close_dis;
-            fs.CloseButton.ActiveState.Image = Resources._35_Close_mou;
-            fs.CloseButton.HoverState.Image = Resources._35_Close_pus;
+            fs.CloseButton.ActiveState.Image = Resources._35_Close_pus;
+            fs.CloseButton.HoverState.Image = Resources._35_Close_mou;
 
             fs.MaximizeButton.Size = Resources.Maximize.Size;
             fs.MaximizeButton.Margin = new Padding(1, 8, 1, 0);
@@ -50,8 +50,8 @@ namespace AutoBackup
             fs.MinimizeButton.Margin = new Padding(1, 8, 1, 0);
             fs.MinimizeButton.NormalState.Image = Resources._35_mini_nor;
             fs.MinimizeButton.DisabledState.Image = Resources._35_mini_dis;
-            fs.MinimizeButton.ActiveState.Image = Resources._35_mini_mou;
-            fs.MinimizeButton.HoverState.Image = Resources._35_mini_pus;
+            fs.MinimizeButton.ActiveState.Image = Resources._35_mini_pus;
+            fs.MinimizeButton.HoverState.Image = Resources._35_mini_mou;
 
             fs.RestoreButton.Size = Resources.Restore.Size;
             fs.RestoreButton.Margin = new Padding(1, 8, 1, 0);

@@ -95,7 +95,9 @@ namespace AutoBackup
             }
             else
             {
-                new ABFormPopup(this.ABLanguageSet, this.ABFormMainInstance.ABCurrentLanguage, "올바른 폴더를 선택하세요.").ShowDialog();
+                ABFormPopup abPopupDlg = new ABFormPopup(this.ABLanguageSet, this.ABFormMainInstance.ABCurrentLanguage, "올바른 폴더를 선택하세요.");
+                abPopupDlg.ShowDialog();
+                abPopupDlg.Dispose();
             }
         }
 
@@ -127,6 +129,7 @@ namespace AutoBackup
                 this.strCurrentSaveFolderName = dialog.SelectedPath;
                 this.ABTextBox_FolderName.Text = this.strCurrentSaveFolderName;
             }
+            dialog.Dispose();
             base.Show();
             base.TopMost = true;
         }

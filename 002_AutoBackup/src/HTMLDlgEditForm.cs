@@ -221,6 +221,7 @@ namespace AutoBackup {
             }
             catch (global::System.Exception) {
             }
+            process.Dispose();
             this.ABDialogResult = global::System.Windows.Forms.DialogResult.OK;
             this.ABMainFormInstance.ABDialogEvent_Process(this, global::System.Windows.Forms.DialogResult.OK);
         }

@@ -51,7 +51,7 @@ namespace AutoBackup
         /// it, and Search keeps finding the first copy. A null strList throws
         /// NullReferenceException in the loop.
         /// </summary>
-        public void Init(string[] strList, int LCID, string Name, string NativeName, string DisplayName, string EnglishName)
+        public void Init(string[] strList, int LCID, string Name, string DisplayName, string NativeName, string EnglishName)
         {
             LangInfo.LCID = LCID;
             LangInfo.strName = Name;
@@ -282,7 +282,7 @@ namespace AutoBackup
              "Vous devez disposer des droits d'Administrateur pour modifier le dossier Sauvegarde automatique.", // 34
              "Suivez les étapes ci-dessous :",                         // 35
              "1. Sélectionnez Panneau de configuration > Comptes d'utilisateur > Contrôle de compte d'utilisateur. Activez l'option Ne jamais me prévenir, puis redémarrez l'ordinateur. ", // 36
-             "2. Lorsque vous n'utilisez pas l'application, activez l'option Ne jamais me prévenir pour plus de sécurité.",                     // 37
+             "2. Lorsque vous n'utilisez pas l'application, activez l'option Toujours me prévenir pour plus de sécurité.",                     // 37
              "Pour utiliser la fonction de sauvegarde automatique, vous devez stocker les informations PC sur la carte mémoire.",                       // 38
              "Insérez la carte mémoire directement dans l'ordinateur.",                                                                 // 39
         };

@@ -22,6 +22,9 @@ namespace AutoBackup
         [DllImport("kernel32.dll")]
         static extern bool Process32Next(IntPtr hSnapshot, ref PROCESSENTRY32 lppe);
 
+        [DllImport("kernel32.dll")]
+        static extern bool CloseHandle(IntPtr hObject);
+
         static uint TH32CS_SNAPPROCESS = 0x00000002;
         public struct PROCESSENTRY32
         {
@@ -159,6 +162,10 @@ namespace AutoBackup
             catch (Exception)
             {
                 sProcName = "";
+            }
+            finally
+            {
+                CloseHandle(handle);
             }
                    
             return sProcName;

@@ -1,8 +1,8 @@
 /*
  * Stand-in for kernel32.dll's Toolhelp process list (CreateToolhelp32Snapshot, Process32First,
- * Process32Next), used where Windows' kernel32 isn't available, e.g. under Mono on Linux.
- * AutoBackup.exe.config maps kernel32.dll to this library (libkernel32stub.so). The processes
- * come from /proc; each entry is filled as Program.cs declares PROCESSENTRY32.
+ * Process32Next, CloseHandle), used where Windows' kernel32 isn't available, e.g. under Mono on
+ * Linux. AutoBackup.exe.config maps kernel32.dll to this library (libkernel32stub.so). The
+ * processes come from /proc; each entry is filled as Program.cs declares PROCESSENTRY32.
  */
 #include <ctype.h>
 #include <dirent.h>
@@ -103,4 +103,14 @@ int Process32First(void *hSnapshot, PROCESSENTRY32 *lppe)
     }
     rewinddir((DIR *)hSnapshot);
     return Process32Next(hSnapshot, lppe);
+}
+
+/* Closes the snapshot's /proc directory. */
+int CloseHandle(void *hObject)
+{
+    if (hObject == NULL || hObject == INVALID_HANDLE_VALUE)
+    {
+        return 0;
+    }
+    return closedir((DIR *)hObject) == 0;
 }

@@ -55,7 +55,14 @@ namespace AutoBackup.Tests
             Environment.SetEnvironmentVariable("STUB_SERVICES_DIR", Services);
             Environment.SetEnvironmentVariable("STUB_SHUTDOWN_LOG", ShutdownLog);
             Environment.CurrentDirectory = Dir;
-            File.WriteAllText(Config, config.Replace("{tmp}", Tmp));
+            if (config == null)
+            {
+                File.Delete(Config);
+            }
+            else
+            {
+                File.WriteAllText(Config, config.Replace("{tmp}", Tmp));
+            }
             File.Delete(Path.Combine(Dir, "WiselinkPro.info"));
             if (service != "none")
             {

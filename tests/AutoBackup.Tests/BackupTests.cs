@@ -73,6 +73,15 @@ namespace AutoBackup.Tests
             using (var a = new Agent())
             {
                 Assert.True(a.Ready());
+                // Closed with its close box, the dialog stops its countdown and the agent keeps the PC on.
+                Agent.Wiselink("camera", Camera(a, 2), "-off", "-delay", "200");
+                Assert.True(a.Until(() => Shown(a, "ABDownloadPCOffDlg")), "no PC-off dialog");
+                var closed = a.Field<Form>("ABDownloadPCOffDlg");
+                a.Ui(() => closed.Close());
+                Assert.False(((Timer)R.Get(closed, "ABShutDownTimer")).Enabled);
+                Assert.Null(a.Field<Form>("ABDownloadPCOffDlg"));
+                Assert.Equal("NONE", a.State);
+
                 Agent.Wiselink("camera", Camera(a, 2), "-off", "-delay", "200");
                 Assert.True(a.Until(() => Shown(a, "ABDownloadPCOffDlg")), "no PC-off dialog");
                 Assert.False(File.Exists(a.ShutdownLog));

@@ -24,13 +24,13 @@ namespace AutoBackup.Tests
                 // The UDN comes at once, the server name on the first 5-second request.
                 Assert.True(a.Until(() => a.Field<string>("ABUDNInformation") != "" && a.Field<string>("ABServerName") != ""));
                 string card = Card(a, "card", "<ModelName value=\"QUAVILOR CAMERA\"/><Autobackup value=\"TRUE\"/>");
-                string[] others = { Card(a, "other", "<ModelName value=\"QUAVILOR CAMERA\"/><Autobackup value=\"FALSE\"/>"), Card(a, "phone", "<ModelName value=\"PHONE\"/>") };
+                string[] others = { Card(a, "other", "<ModelName value=\"QUAVILOR CAMERA\"/><Autobackup value=\"FALSE\"/>"), Card(a, "phone", "<ModelName value=\"PHONE\"/>"), Card(a, "broken", "<ModelName") };
 
                 // The removable drives Windows would list: the folders the program accepts.
                 a.Later(() =>
                 {
                     var drives = (List<string>)R.Get(a.Main, "ABUSBDriveName");
-                    foreach (string drive in new[] { card, others[0], others[1] })
+                    foreach (string drive in new[] { card, others[0], others[1], others[2] })
                     {
                         if ((bool)R.Call(a.Main, "ExistQuavilorAutobackupDeviceXML", drive))
                         {
@@ -47,6 +47,20 @@ namespace AutoBackup.Tests
                 {
                     Assert.False(Directory.Exists(Path.Combine(other, "dlna_web_root")), other);
                 }
+
+                // A card found before the server name is known waits for it; the drive timer's
+                // ticks meanwhile keep it.
+                string name = a.Field<string>("ABServerName"), late = Card(a, "late", "<ModelName value=\"QUAVILOR CAMCORDER\"/><Autobackup value=\"TRUE\"/>");
+                a.Ui(() =>
+                {
+                    R.Set(a.Main, "ABServerName", "");
+                    ((List<string>)R.Get(a.Main, "ABUSBDriveName")).Add(late);
+                    R.Call(a.Main, "SaveMACAddress");
+                    R.Call(a.Main, "ABTimer_DetectUSBDrive", null, System.EventArgs.Empty);
+                    R.Set(a.Main, "ABServerName", name);
+                });
+                Assert.Equal("Server information saved.", Agent.Answer<ABFormPopup>());
+                Assert.True(File.Exists(Path.Combine(late, "dlna_web_root", "QUAVILORAutoBackupDESC.ini")));
             }
         }
     }

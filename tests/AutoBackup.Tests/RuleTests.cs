@@ -81,6 +81,8 @@ namespace AutoBackup.Tests
             Assert.Equal(new[] { "Insert the memory card directly to the PC.", "Вставьте карту памяти в ПК." },
                 new[] { "en", "ru" }.Select(name => set.SearchLabel("해당 기기의 메모리 카드를 PC에 직접 삽입하세요.", name)));
             Assert.Equal("", set.SearchLabel("no such text", "en"));
+            // The second UAC step asks to set notifications back to always.
+            Assert.Contains("Toujours me prévenir", set.SearchLabel("2. 프로그램을 사용하지 않을때는 보안을 위해 사용자 계정 컨트롤을 항상알림으로 재변경 바랍니다.", "fr"));
         }
 
         [Fact]
@@ -112,6 +114,7 @@ namespace AutoBackup.Tests
             var set = new ABSetConfiguration.LanguageSet();
             set.Init();
             var korean = set.LabelSet[0].strLabelList;
+            Assert.Contains("Toujours me prévenir", set.SearchLabel(korean[36], "fr"));
             Assert.Equal("Netzw.-Verb. getrennt", Show(() => new ABSetConfiguration.ABFormPopup(set, "de", "네트워크 연결이 해제되었습니다.")));
             Assert.EndsWith("Zugriff.\n\nPfad: /opt/AutoBackup", Show(() => new ABSetConfiguration.ABFormPopup(set, "de", korean[32], "/opt/AutoBackup")));
             Assert.Equal("Sie müssen über Administratorrechte verfügen, um den Auto-Backup-Ordner ändern zu können.\nServernamen eingeben.",

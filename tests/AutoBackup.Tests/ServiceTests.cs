@@ -25,6 +25,8 @@ namespace AutoBackup.Tests
                 Agent.Send(0x0D, "Tool-Edit");
                 Assert.True(a.Until(() => a.Field<string>("ABServerName") == "Tool-Edit" && a.MenusEnabled(false, false, false)));
                 File.WriteAllText(Agent.Config, "[Upload Folder]\r\n" + a.Tmp + "/edited\\Backup\r\n");
+                // The database is the service's, beside the program, whatever the current folder.
+                Environment.CurrentDirectory = a.Tmp;
                 Agent.Wiselink("config-changed", "1");
                 Assert.True(a.Until(() => a.Field<object>("ABCurrentServiceState").ToString() != "INIT"));
                 Assert.Equal(Path.Combine(a.Home, "Pictures") + "\\AutoBackup", a.Main.ABFolderName);
@@ -34,6 +36,12 @@ namespace AutoBackup.Tests
                 Assert.True(a.Until(() => a.ServicePid() != pid && a.Idle()), "the service was not restarted");
                 Assert.False(File.Exists(marker), "the service's database was not removed");
                 Assert.True(Directory.Exists(Path.Combine(a.Tmp, "edited", "Backup")));
+
+                // A database folder that is not there is nothing to remove.
+                pid = a.ServicePid();
+                Directory.Delete(Path.GetDirectoryName(marker), true);
+                Agent.Wiselink("config-changed", "1");
+                Assert.True(a.Until(() => a.ServicePid() != pid && a.Idle()), "the service was not restarted");
 
                 Agent.Wiselink("exit-app");
                 Assert.True(a.Until(() => a.Exited, 10000, false), "the agent did not exit");

@@ -21,6 +21,14 @@ namespace AutoBackup.Tests
                 Assert.StartsWith("[Program Running Status]\r\n1\r\n[Upload Folder]\r\n" + folder + "\r\n[Other]\r\nkeep\r\n", File.ReadAllText(Agent.Config));
                 Assert.True(Directory.Exists(Path.Combine(a.Home, "Pictures", "AutoBackup")));
             }
+            // No configInfo.ini at all: the same default, in a new file.
+            using (var a = new Agent(null))
+            {
+                string folder = Path.Combine(a.Home, "Pictures") + "\\AutoBackup";
+                Assert.Equal(folder, a.Main.ABFolderName);
+                Assert.Contains("[Upload Folder]\r\n" + folder + "\r\n", File.ReadAllText(Agent.Config));
+                Assert.True(Directory.Exists(Path.Combine(a.Home, "Pictures", "AutoBackup")));
+            }
         }
 
         [Fact]
