@@ -2191,9 +2191,10 @@ namespace AutoBackup
             // the service's, beside the program, and may not be there.
             if (ABRemoveDatabaseDir)
             {
-                if (Directory.Exists(Application.StartupPath + "\\MediaRoot\\Database"))
+                string strDatabaseDir = Application.StartupPath + "\\MediaRoot\\Database";
+                if (Directory.Exists(strDatabaseDir))
                 {
-                    Directory.Delete(Application.StartupPath + "\\MediaRoot\\Database", true);
+                    Directory.Delete(strDatabaseDir, true);
                 }
                 ABRemoveDatabaseDir = false;
             }
