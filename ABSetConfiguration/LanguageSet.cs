@@ -561,58 +561,54 @@ namespace ABSetConfiguration
         {
             // 한국어
             Language LanguageKo = new Language();
-            // The second argument equals a LANGUAGE_LCID member: 18 is LANGUAGE_Korean. The
-            // literals in the following calls match members the same way: 9 English, 12 French, 7
-            // German, 10 Spanish, 16 Italian, 4 Chinese_Simplified, 31748 Chinese_Traditional, 17
-            // Japanese, 25 Russian. If the enum changes, these literals must change with it.
-            LanguageKo.Init(strKoreanSet, 18, strLanguageName[(int)LANGUAGE_NAME_KO], "Korean", "한국어", "Korean");
+            LanguageKo.Init(strKoreanSet, (int)LANGUAGE_LCID.LANGUAGE_Korean, strLanguageName[LANGUAGE_NAME_KO], "Korean", "한국어", "Korean");
             LabelSet.Add(LanguageKo);
 
             // 영어
             Language LanguageEn = new Language();
-            LanguageEn.Init(strEnglishSet, 9, strLanguageName[(int)LANGUAGE_NAME_EN], "English", "English", "English");
+            LanguageEn.Init(strEnglishSet, (int)LANGUAGE_LCID.LANGUAGE_English, strLanguageName[LANGUAGE_NAME_EN], "English", "English", "English");
             LabelSet.Add(LanguageEn);
 
             // French
             Language LanguageFr = new Language();
-            LanguageFr.Init(strFrenchSet, 12, strLanguageName[(int)LANGUAGE_NAME_FR], "French", "français", "French");
+            LanguageFr.Init(strFrenchSet, (int)LANGUAGE_LCID.LANGUAGE_French, strLanguageName[LANGUAGE_NAME_FR], "French", "français", "French");
             LabelSet.Add(LanguageFr);
 
             // German
             Language LanguageDe = new Language();
-            LanguageDe.Init(strGermanSet, 7, strLanguageName[(int)LANGUAGE_NAME_DE], "German", "Deutsch", "German");
+            LanguageDe.Init(strGermanSet, (int)LANGUAGE_LCID.LANGUAGE_German, strLanguageName[LANGUAGE_NAME_DE], "German", "Deutsch", "German");
             LabelSet.Add(LanguageDe);
 
             // Spanish
             Language LanguageEs = new Language();
-            LanguageEs.Init(strSpanishSet, 10, strLanguageName[(int)LANGUAGE_NAME_ES], "Spanish", "español", "Spanish");
+            LanguageEs.Init(strSpanishSet, (int)LANGUAGE_LCID.LANGUAGE_Spanish, strLanguageName[LANGUAGE_NAME_ES], "Spanish", "español", "Spanish");
             LabelSet.Add(LanguageEs);
 
             // Italian
             Language LanguageIt = new Language();
-            LanguageIt.Init(strItalianSet, 16, strLanguageName[(int)LANGUAGE_NAME_IT], "Italian", "italiano", "Italian");
+            LanguageIt.Init(strItalianSet, (int)LANGUAGE_LCID.LANGUAGE_Italian, strLanguageName[LANGUAGE_NAME_IT], "Italian", "italiano", "Italian");
             LabelSet.Add(LanguageIt);
 
             // Simplified Chinese
             Language LanguageZh_CHS = new Language();
-            LanguageZh_CHS.Init(strSChineseSet, 4, strLanguageName[(int)LANGUAGE_NAME_ZH_CHS], "Chinese (Simplified)", 
+            LanguageZh_CHS.Init(strSChineseSet, (int)LANGUAGE_LCID.LANGUAGE_Chinese_Simplified, strLanguageName[LANGUAGE_NAME_ZH_CHS], "Chinese (Simplified)", 
                                                                                                 "中文(简体)", "Chinese (Simplified)");
             LabelSet.Add(LanguageZh_CHS);
 
             // Traditional Chinese
             Language LanguageZh_CHT = new Language();
-            LanguageZh_CHT.Init(strTChineseSet, 31748, strLanguageName[(int)LANGUAGE_NAME_ZH_CHT], "Chinese (Traditional)", 
+            LanguageZh_CHT.Init(strTChineseSet, (int)LANGUAGE_LCID.LANGUAGE_Chinese_Traditional, strLanguageName[LANGUAGE_NAME_ZH_CHT], "Chinese (Traditional)", 
                                                                                                     "中文(繁體)", "Chinese (Traditional)");
             LabelSet.Add(LanguageZh_CHT);
 
             // Japanese 
             Language LanguageJa = new Language();
-            LanguageJa.Init(strJapaneseSet, 17, strLanguageName[(int)LANGUAGE_NAME_JA], "Japanese", "日本語", "Japanese");
+            LanguageJa.Init(strJapaneseSet, (int)LANGUAGE_LCID.LANGUAGE_Japanese, strLanguageName[LANGUAGE_NAME_JA], "Japanese", "日本語", "Japanese");
             LabelSet.Add(LanguageJa);
 
             // Russian
             Language LanguageRu = new Language();
-            LanguageRu.Init(strRussianSet, 25, strLanguageName[(int)LANGUAGE_NAME_RU], "Russian", "русский", "Russian");
+            LanguageRu.Init(strRussianSet, (int)LANGUAGE_LCID.LANGUAGE_Russian, strLanguageName[LANGUAGE_NAME_RU], "Russian", "русский", "Russian");
             LabelSet.Add(LanguageRu);
 
         }
@@ -648,7 +644,7 @@ namespace ABSetConfiguration
             // On -1 the target language is never looked up, and "" is returned. For example, "백업이
             // 완료되었습니다." is at position 4. With "en" it gives "Backup complete", and with "de" it
             // gives "Backup komplett".
-            if( LabelIndex != -1 )
+            if( LabelIndex != Language.LANGUAGE_SEARCH_FAIL )
             {
                 // 저장언어 폴더 검색
                  foreach (Language language in LabelSet)
@@ -680,7 +676,7 @@ namespace ABSetConfiguration
 
             // Only -1 is treated as "no text" and returns "". Any other Index must lie between 0
             // and 36. For example, 18 with "ja" gives "終了", and with "ru" it gives "Готово".
-            if (Index != -1)
+            if (Index != Language.LANGUAGE_SEARCH_FAIL)
             {
                 // 저장언어 폴더 검색
                 foreach (Language language in LabelSet)

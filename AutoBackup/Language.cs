@@ -802,43 +802,43 @@ namespace AutoBackup
         public void Init()
         {
             Language ko = new Language();
-            ko.Init(strKoreanSet, (int)LANGUAGE_LCID.LANGUAGE_Korean, strLanguageName[(int)LANGUAGE_NAME_KO], "Korean", "한국어", "Korean");
+            ko.Init(strKoreanSet, (int)LANGUAGE_LCID.LANGUAGE_Korean, strLanguageName[LANGUAGE_NAME_KO], "Korean", "한국어", "Korean");
             LabelSet.Add(ko);
 
             Language en = new Language();
-            en.Init(strEnglishSet, (int)LANGUAGE_LCID.LANGUAGE_English, strLanguageName[(int)LANGUAGE_NAME_EN], "English", "English", "English");
+            en.Init(strEnglishSet, (int)LANGUAGE_LCID.LANGUAGE_English, strLanguageName[LANGUAGE_NAME_EN], "English", "English", "English");
             LabelSet.Add(en);
 
             Language fr = new Language();
-            fr.Init(strFrenchSet, (int)LANGUAGE_LCID.LANGUAGE_French, strLanguageName[(int)LANGUAGE_NAME_FR], "French", "français", "French");
+            fr.Init(strFrenchSet, (int)LANGUAGE_LCID.LANGUAGE_French, strLanguageName[LANGUAGE_NAME_FR], "French", "français", "French");
             LabelSet.Add(fr);
 
             Language de = new Language();
-            de.Init(strGermanSet, (int)LANGUAGE_LCID.LANGUAGE_German, strLanguageName[(int)LANGUAGE_NAME_DE], "German", "Deutsch", "German");
+            de.Init(strGermanSet, (int)LANGUAGE_LCID.LANGUAGE_German, strLanguageName[LANGUAGE_NAME_DE], "German", "Deutsch", "German");
             LabelSet.Add(de);
 
             Language es = new Language();
-            es.Init(strSpanishSet, (int)LANGUAGE_LCID.LANGUAGE_Spanish, strLanguageName[(int)LANGUAGE_NAME_ES], "Spanish", "español", "Spanish");
+            es.Init(strSpanishSet, (int)LANGUAGE_LCID.LANGUAGE_Spanish, strLanguageName[LANGUAGE_NAME_ES], "Spanish", "español", "Spanish");
             LabelSet.Add(es);
 
             Language it = new Language();
-            it.Init(strItalianSet, (int)LANGUAGE_LCID.LANGUAGE_Italian, strLanguageName[(int)LANGUAGE_NAME_IT], "Italian", "italiano", "Italian");
+            it.Init(strItalianSet, (int)LANGUAGE_LCID.LANGUAGE_Italian, strLanguageName[LANGUAGE_NAME_IT], "Italian", "italiano", "Italian");
             LabelSet.Add(it);
 
             Language zh_cn = new Language();
-            zh_cn.Init(strSChineseSet, (int)LANGUAGE_LCID.LANGUAGE_Chinese_Simplified, strLanguageName[(int)LANGUAGE_NAME_ZH_CHS], "Chinese (Simplified)", "中文(简体)", "Chinese (Simplified)");
+            zh_cn.Init(strSChineseSet, (int)LANGUAGE_LCID.LANGUAGE_Chinese_Simplified, strLanguageName[LANGUAGE_NAME_ZH_CHS], "Chinese (Simplified)", "中文(简体)", "Chinese (Simplified)");
             LabelSet.Add(zh_cn);
 
             Language zh_tw = new Language();
-            zh_tw.Init(strTChineseSet, (int)LANGUAGE_LCID.LANGUAGE_Chinese_Traditional, strLanguageName[(int)LANGUAGE_NAME_ZH_CHT], "Chinese (Traditional)", "中文(繁體)", "Chinese (Traditional)");
+            zh_tw.Init(strTChineseSet, (int)LANGUAGE_LCID.LANGUAGE_Chinese_Traditional, strLanguageName[LANGUAGE_NAME_ZH_CHT], "Chinese (Traditional)", "中文(繁體)", "Chinese (Traditional)");
             LabelSet.Add(zh_tw);
 
             Language ja = new Language();
-            ja.Init(strJapaneseSet, (int)LANGUAGE_LCID.LANGUAGE_Japanese, strLanguageName[(int)LANGUAGE_NAME_JA], "Japanese", "日本語", "Japanese");
+            ja.Init(strJapaneseSet, (int)LANGUAGE_LCID.LANGUAGE_Japanese, strLanguageName[LANGUAGE_NAME_JA], "Japanese", "日本語", "Japanese");
             LabelSet.Add(ja);
 
             Language ru = new Language();
-            ru.Init(strRussianSet, (int)LANGUAGE_LCID.LANGUAGE_Russian, strLanguageName[(int)LANGUAGE_NAME_RU], "Russian", "русский", "Russian");
+            ru.Init(strRussianSet, (int)LANGUAGE_LCID.LANGUAGE_Russian, strLanguageName[LANGUAGE_NAME_RU], "Russian", "русский", "Russian");
             LabelSet.Add(ru);
 
         }
@@ -850,7 +850,7 @@ namespace AutoBackup
         /// </summary>
         public int Exist(string strLabel)
         {
-            Language lang = LabelSet[(int)LANGUAGE_NAME_KO];
+            Language lang = LabelSet[LANGUAGE_NAME_KO];
             
             int index = lang.Search(strLabel);
             return index;
@@ -864,7 +864,7 @@ namespace AutoBackup
         public string SearchLabel(string strLabel, string strLanguageName)
         {
             string strResult = "";
-            Language lang = LabelSet[(int)LANGUAGE_NAME_KO];
+            Language lang = LabelSet[LANGUAGE_NAME_KO];
 
             int index = lang.Search(strLabel);
 
