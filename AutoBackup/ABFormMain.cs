@@ -293,14 +293,14 @@ namespace AutoBackup
             // Each request is a 64-byte frame, all zero except byte 4. ABInitialData is scratch
             // space for building a set-name frame.
             ABCancelData = new byte[64];
-            ABCancelData[4] = 0x1F;
+            ABCancelData[4] = (byte)UDPClass.DMS_MSG_CMD.CANCEL_AUTOBACKUP;
             ABGetUDNData = new byte[64];
-            ABGetUDNData[4] = 0x11;
+            ABGetUDNData[4] = (byte)UDPClass.DMS_MSG_CMD.GET_UDN;
             ABGetFriendlyNameData = new byte[64];
-            ABGetFriendlyNameData[4] = 0x0D;
+            ABGetFriendlyNameData[4] = (byte)UDPClass.DMS_MSG_CMD.GET_SERVER_NAME;
             ABInitialData = new byte[64];
             ABSetServerNameData = new byte[64];
-            ABSetServerNameData[4] = 0x0E;
+            ABSetServerNameData[4] = (byte)UDPClass.DMS_MSG_CMD.SET_SERVER_NAME;
             ABBackupStatus = ABBACKUPSTATUS.NONE;
             // -1 means no file index seen yet.
             ABCurrentDownloadIndex = -1;
