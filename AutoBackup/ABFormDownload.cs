@@ -21,8 +21,7 @@ namespace AutoBackup
 		#region VARIABLE DECLARATION HERE
 
 		/// <summary>
-		/// Full scale of the per-file bar; also passed to Thread.Sleep as a 100 ms pause when a
-		/// file reaches full scale.
+		/// Full scale of the per-file bar.
 		/// </summary>
 		public const int MAX_DOWNLOAD_SIZE = 100;
 
@@ -162,7 +161,7 @@ namespace AutoBackup
 			{
 				// Example: 3 of 12 files gives (3/12)*100 = 25. A total of 0 makes the float
 				// division infinite or NaN.
-				percent = (int)(((float)PrgsTotalTransfer.Value / (float)ABTotalDownloadCount)*100);
+				percent = (int)(((float)PrgsTotalTransfer.Value / ABTotalDownloadCount)*100);
 				ABFormMainInstance.ShowBalloonTooltip(percent);
 			}
 		}
@@ -194,7 +193,7 @@ namespace AutoBackup
 					ABFormMainInstance.WriteLogFile("PC Stack Event : DMS_MSG_CMD_GET_TRANSFER_RATE[" + DownloadSize.ToString() + "]");
 					PrgsFileTransfer.Value = DownloadSize;
 					PrgsFileTransfer.Refresh();
-					System.Threading.Thread.Sleep(MAX_DOWNLOAD_SIZE);
+					System.Threading.Thread.Sleep(100);
 				}
 				return;
 			}
@@ -245,7 +244,7 @@ namespace AutoBackup
         		return;
         	if(WindowState == FormWindowState.Minimized)
         	{
-        		percent = (int)(((float)PrgsTotalTransfer.Value / (float)ABTotalDownloadCount)*100);
+        		percent = (int)(((float)PrgsTotalTransfer.Value / ABTotalDownloadCount)*100);
         		ABFormMainInstance.ShowBalloonTooltip(percent);
 				ABFormMinimized = true;
         	}
