@@ -294,15 +294,15 @@ namespace ABSetConfiguration
 
         private Single GetScaleFactor()
         {
-	        Graphics graphics1 = this.CreateGraphics();
-	        Single f1 = graphics1.DpiX;
-            // Returns 96 / DpiX. At 144 DPI, f2 = 144 × 9 / 96 = 13.5 and the result is 9 / 13.5 ≈
-            // 0.667, so fonts become 6 pt. Point fonts grow with DPI, so this keeps text at its
-            // 96-DPI pixel size to fit the fixed-pixel layout, since AutoScaleMode is None.
-            Single f2 = (Single)(f1 * AUTOBACKUP_DEFAULT_FONTSIZE / AUTOBACKUP_DEFAULT_DPI);
-	        graphics1.Dispose();
+	        Graphics graphics = this.CreateGraphics();
+	        Single dpiX = graphics.DpiX;
+            // Returns 96 / DpiX. At 144 DPI, scaledFontSize = 144 × 9 / 96 = 13.5 and the result is
+            // 9 / 13.5 ≈ 0.667, so fonts become 6 pt. Point fonts grow with DPI, so this keeps text
+            // at its 96-DPI pixel size to fit the fixed-pixel layout, since AutoScaleMode is None.
+            Single scaledFontSize = dpiX * AUTOBACKUP_DEFAULT_FONTSIZE / AUTOBACKUP_DEFAULT_DPI;
+	        graphics.Dispose();
 
-            return (Single)(AUTOBACKUP_DEFAULT_FONTSIZE / f2);
+            return AUTOBACKUP_DEFAULT_FONTSIZE / scaledFontSize;
         }
 
         private void ABLanguage_Load(String strMessage)
@@ -314,9 +314,9 @@ namespace ABSetConfiguration
             String FontName = defaultFont.Name;
 
             font_OK = ABLabel_OK.Font;
-            ABLabel_OK.Font = new Font(FontName, (Single)(AUTOBACKUP_DEFAULT_FONTSIZE * ABFontScaleFactor), font_OK.Style, font_OK.Unit, font_OK.GdiCharSet, font_OK.GdiVerticalFont); ;
+            ABLabel_OK.Font = new Font(FontName, AUTOBACKUP_DEFAULT_FONTSIZE * ABFontScaleFactor, font_OK.Style, font_OK.Unit, font_OK.GdiCharSet, font_OK.GdiVerticalFont);
             font_Message = ABLabel_Message.Font;
-            ABLabel_Message.Font = new Font(FontName, (Single)(AUTOBACKUP_DEFAULT_FONTSIZE * ABFontScaleFactor), font_Message.Style, font_Message.Unit, font_Message.GdiCharSet, font_Message.GdiVerticalFont); ;
+            ABLabel_Message.Font = new Font(FontName, AUTOBACKUP_DEFAULT_FONTSIZE * ABFontScaleFactor, font_Message.Style, font_Message.Unit, font_Message.GdiCharSet, font_Message.GdiVerticalFont);
 
             // The designer text of the OK label is the lookup key, so changing it in the designer
             // changes which translation is found.
@@ -333,9 +333,9 @@ namespace ABSetConfiguration
             String FontName = defaultFont.Name;
 
             font_OK = ABLabel_OK.Font;
-            ABLabel_OK.Font = new Font(FontName, (Single)(AUTOBACKUP_DEFAULT_FONTSIZE * ABFontScaleFactor), font_OK.Style, font_OK.Unit, font_OK.GdiCharSet, font_OK.GdiVerticalFont); ;
+            ABLabel_OK.Font = new Font(FontName, AUTOBACKUP_DEFAULT_FONTSIZE * ABFontScaleFactor, font_OK.Style, font_OK.Unit, font_OK.GdiCharSet, font_OK.GdiVerticalFont);
             font_Message = ABLabel_Message.Font;
-            ABLabel_Message.Font = new Font(FontName, (Single)(AUTOBACKUP_DEFAULT_FONTSIZE * ABFontScaleFactor), font_Message.Style, font_Message.Unit, font_Message.GdiCharSet, font_Message.GdiVerticalFont); ;
+            ABLabel_Message.Font = new Font(FontName, AUTOBACKUP_DEFAULT_FONTSIZE * ABFontScaleFactor, font_Message.Style, font_Message.Unit, font_Message.GdiCharSet, font_Message.GdiVerticalFont);
 
             ABLabel_OK.Text = ABLanguageSet.SearchLabel(ABLabel_OK.Text, ABCurrentLanguage);
             // Only the first part is translated. The second part is appended as given.
@@ -351,9 +351,9 @@ namespace ABSetConfiguration
             String FontName = defaultFont.Name;
 
             font_OK = ABLabel_OK.Font;
-            ABLabel_OK.Font = new Font(FontName, (Single)(AUTOBACKUP_DEFAULT_FONTSIZE * ABFontScaleFactor), font_OK.Style, font_OK.Unit, font_OK.GdiCharSet, font_OK.GdiVerticalFont); ;
+            ABLabel_OK.Font = new Font(FontName, AUTOBACKUP_DEFAULT_FONTSIZE * ABFontScaleFactor, font_OK.Style, font_OK.Unit, font_OK.GdiCharSet, font_OK.GdiVerticalFont);
             font_Message = ABLabel_Message.Font;
-            ABLabel_Message.Font = new Font(FontName, (Single)(AUTOBACKUP_DEFAULT_FONTSIZE * ABFontScaleFactor), font_Message.Style, font_Message.Unit, font_Message.GdiCharSet, font_Message.GdiVerticalFont); ;
+            ABLabel_Message.Font = new Font(FontName, AUTOBACKUP_DEFAULT_FONTSIZE * ABFontScaleFactor, font_Message.Style, font_Message.Unit, font_Message.GdiCharSet, font_Message.GdiVerticalFont);
 
             ABLabel_OK.Text = ABLanguageSet.SearchLabel(ABLabel_OK.Text, ABCurrentLanguage);
 

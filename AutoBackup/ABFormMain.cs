@@ -501,11 +501,11 @@ namespace AutoBackup
             float dpiX = graphic.DpiX;
             // Returns 96 / DpiX. Example: at 96 DPI, 9 * 96 / 96 = 9 and 9 / 9 = 1.0. At 120 DPI,
             // 11.25 gives 0.8.
-            float scaleFactor = ((dpiX * AB_DEFAULT_FONTSIZE) / AB_DEFAULT_DPI);
-            float realFontsize = AB_DEFAULT_FONTSIZE / scaleFactor;
+            float scaledFontSize = ((dpiX * AB_DEFAULT_FONTSIZE) / AB_DEFAULT_DPI);
+            float scaleFactor = AB_DEFAULT_FONTSIZE / scaledFontSize;
             graphic.Dispose();
 
-            return realFontsize;
+            return scaleFactor;
         }
 
         /// <summary>
