@@ -720,15 +720,12 @@ namespace ABSetConfiguration
         /// </summary>
         public string GetName( string strLanguageName )
         {
-            string strTarget = "";
             // Split always returns at least one element, so data[0] exists even for "", which
             // returns "". "ko-KR" gives "ko" and "en-US" gives "en". A code without '-', such as
             // "zh_CHT", comes back unchanged. The argument must not be null.
             string[] data = strLanguageName.Split(new Char[] { '-' });
 
-            strTarget = data[0];
-
-            return strTarget;
+            return data[0];
         }
 
 

@@ -852,8 +852,7 @@ namespace AutoBackup
         {
             Language lang = LabelSet[LANGUAGE_NAME_KO];
             
-            int index = lang.Search(strLabel);
-            return index;
+            return lang.Search(strLabel);
         }
 
         /// <summary>
@@ -945,10 +944,8 @@ namespace AutoBackup
         /// </summary>
         public string GetName(string strLanguageName)
         {
-            string languageName = "";
             string[] split = strLanguageName.Split('-');
-            languageName = split[0];
-            return languageName;
+            return split[0];
         }
     }
 }
