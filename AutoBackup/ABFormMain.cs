@@ -655,16 +655,16 @@ namespace AutoBackup
                 return;
             }
 
-            Process autoBackup = new Process();
-            autoBackup.StartInfo.FileName = "explorer.exe";
+            Process explorer = new Process();
+            explorer.StartInfo.FileName = "explorer.exe";
             // Quoted so paths with spaces reach Explorer as one argument.
-            autoBackup.StartInfo.Arguments = "\"" + ABFolderName + "\"";
-            autoBackup.StartInfo.CreateNoWindow = false;
-            autoBackup.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
+            explorer.StartInfo.Arguments = "\"" + ABFolderName + "\"";
+            explorer.StartInfo.CreateNoWindow = false;
+            explorer.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
 
             try
             {
-                autoBackup.Start();
+                explorer.Start();
             }
             catch (Exception)
             {
@@ -2123,17 +2123,17 @@ namespace AutoBackup
             // Start only launches the removal process. CHK_REMOVED then polls until the service
             // leaves the service list.
             ABSERVICESTATE nextStatus = ABSERVICESTATE.CHK_REMOVED;
-            Process autoBackup = new Process();
-            autoBackup.StartInfo.FileName = ABServiceFilePath;
-            autoBackup.StartInfo.Arguments = "-r";
-            autoBackup.StartInfo.CreateNoWindow = true;
-            autoBackup.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+            Process serviceProgram = new Process();
+            serviceProgram.StartInfo.FileName = ABServiceFilePath;
+            serviceProgram.StartInfo.Arguments = "-r";
+            serviceProgram.StartInfo.CreateNoWindow = true;
+            serviceProgram.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 
             WriteLogFile("ABRemoveService : request WiselinkPro Service remove!");
 
             try
             {
-                autoBackup.Start();
+                serviceProgram.Start();
                 WriteLogFile("ABRemoveService : WiselinkPro Service Remove Success");
             }
             catch (Exception ex)
@@ -2199,19 +2199,19 @@ namespace AutoBackup
                 ABRemoveDatabaseDir = false;
             }
 
-            Process autoBackup = new Process();
-            autoBackup.StartInfo.FileName = ABServiceFilePath;
-            autoBackup.StartInfo.Arguments = "-i";
-            autoBackup.StartInfo.CreateNoWindow = true;
-            autoBackup.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            autoBackup.StartInfo.UseShellExecute = false;
+            Process serviceProgram = new Process();
+            serviceProgram.StartInfo.FileName = ABServiceFilePath;
+            serviceProgram.StartInfo.Arguments = "-i";
+            serviceProgram.StartInfo.CreateNoWindow = true;
+            serviceProgram.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+            serviceProgram.StartInfo.UseShellExecute = false;
 
             WriteLogFile("ABInstallService : request WiselinkPro Service install");
 
             ABSERVICESTATE nextStatus = ABSERVICESTATE.REQ_START;
             try
             {
-                autoBackup.Start();
+                serviceProgram.Start();
                 WriteLogFile("ABInstallService : WiselinkPro Service install Success");
             }
             catch (Exception ex)
@@ -2995,12 +2995,12 @@ namespace AutoBackup
             
             try
             {
-                Process autoBackup = new Process();
-                autoBackup.StartInfo.FileName = "sc.exe";
-                autoBackup.StartInfo.Arguments = "config WiselinkPro start= demand";
-                autoBackup.StartInfo.CreateNoWindow = true;
-                autoBackup.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                autoBackup.Start();
+                Process sc = new Process();
+                sc.StartInfo.FileName = "sc.exe";
+                sc.StartInfo.Arguments = "config WiselinkPro start= demand";
+                sc.StartInfo.CreateNoWindow = true;
+                sc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                sc.Start();
             }
             catch (Exception ex)
             {
