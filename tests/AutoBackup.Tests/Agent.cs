@@ -316,8 +316,8 @@ namespace AutoBackup.Tests
         }
 
         /// <summary>
-        /// Waits for a modal popup of type T (002's or 001's ABFormPopup) to be on screen, reads its
-        /// message and presses its OK label, on the popup's own thread.
+        /// Waits for a modal popup of type T (AutoBackup's or ABSetConfiguration's ABFormPopup) to be
+        /// on screen, reads its message and presses its OK label, on the popup's own thread.
         /// </summary>
         public static string Answer<T>(int ms = 20000) where T : Form
         {

@@ -97,7 +97,7 @@ namespace AutoBackup.Tests
             Assert.False(set.SearchName(set.GetName("nl-NL")));
         }
 
-        /// <summary>001's popup, shown modally in German and answered.</summary>
+        /// <summary>ABSetConfiguration's popup, shown modally in German and answered.</summary>
         static string Show(Func<Form> popup)
         {
             var thread = new Thread(() => popup().ShowDialog());
