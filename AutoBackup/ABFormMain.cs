@@ -2506,7 +2506,7 @@ namespace AutoBackup
         private void SaveMACAddress()
         {
             TextWriter tw = null;
-            string strWiselinkXMLData = "";
+            string strWiselinkIniData = "";
             string MacAddr = "";
             string connectionStatus = "";
             string adapterType = "";
@@ -2561,7 +2561,7 @@ namespace AutoBackup
             {
                 // Example file content: MacAddr=<mac>, UDN=<udn>, friendlyName=<name>,
                 // WOLSupport=1, ServerFlag=1, one key per CRLF-separated line.
-                strWiselinkXMLData =    "MacAddr=" + MacAddr +
+                strWiselinkIniData =    "MacAddr=" + MacAddr +
                                         "\r\nUDN=" + ABUDNInformation +
                                         "\r\nfriendlyName=" + ABServerName +
                                         "\r\nWOLSupport=1" +
@@ -2581,7 +2581,7 @@ namespace AutoBackup
                     }
 
                     tw = new StreamWriter(dbDescPath);
-                    tw.Write(strWiselinkXMLData);
+                    tw.Write(strWiselinkIniData);
                     tw.Close();
                     tw = null;
                 }
@@ -2709,9 +2709,9 @@ namespace AutoBackup
             // <My Pictures>\AutoBackup, and the result is written back to the file.
             if (ABFolderName == "" || ABFolderName.Contains("Not Specified"))
             {
-                string personalFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
-                ABFolderName = personalFolder + @"\AutoBackup";
-                ABWatcherFolderName = personalFolder;
+                string picturesFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
+                ABFolderName = picturesFolder + @"\AutoBackup";
+                ABWatcherFolderName = picturesFolder;
                 ABDownloadFolderName = "AutoBackup";
                 bIsSuccess = SaveConfiguration();
             }

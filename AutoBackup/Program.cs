@@ -49,9 +49,9 @@ namespace AutoBackup
         [STAThread]
         static void Main()
         {
-            string strAppData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+            string strPersonalFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             // LOG_FILE starts with a backslash, so plain concatenation forms the path.
-            ABLogFilePath = strAppData + LOG_FILE;
+            ABLogFilePath = strPersonalFolder + LOG_FILE;
 
             WriteLogFile("Application is started.");
 
