@@ -9,7 +9,7 @@ namespace Win32 {
         /// successful call needs a matching OleUninitialize on the same thread.
         /// </summary>
         [global::System.Runtime.InteropServices.DllImportAttribute("ole32", EntryPoint="OleInitialize")]
-        public static extern int OleInitialize(global::System.IntPtr vbNullString);
+        public static extern int OleInitialize(global::System.IntPtr pvReserved);
         
         /// <summary>
         /// Frees only memory allocated by the COM task allocator, such as strings or buffers
